@@ -47,7 +47,7 @@ public static class SceneBuilder
 
         GameObject player = Make("Player", root, 0, 0);
         player.AddComponent<Rigidbody2D>();
-        Area(player, 1).isTrigger = false;
+        Area(player, 1, false);
         var playerInput = player.AddComponent<PlayerInput>();
         Set(playerInput, "playerIndex", GamePad.Index.One);
         scene.player = player.AddComponent<PlayerController>();
@@ -184,12 +184,11 @@ public static class SceneBuilder
         return renderer;
     }
 
-    static BoxCollider2D Area(GameObject go, float size)
+    static void Area(GameObject go, float size, bool isTrigger = true)
     {
         var collider = go.AddComponent<BoxCollider2D>();
         collider.size = new Vector2(size, size);
-        collider.isTrigger = true;
-        return collider;
+        collider.isTrigger = isTrigger;
     }
 
     // As Unity's serializer fills a private [SerializeField] field.

@@ -70,7 +70,7 @@ namespace UnityEngine
     {
         public int layer;
         public readonly Transform transform;
-        public readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
         internal bool destroyed;
 
         public bool activeSelf { get; private set; } = true;
