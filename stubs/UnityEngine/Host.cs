@@ -40,11 +40,9 @@ namespace UnityEngine
             foreach (var b in behaviours.ToList())
                 if (b.isEnabled && b.started)
                     Send(b, "Update");
-            foreach (var go in doomed.SelectMany(Tree).ToList())
-            {
-                objects.Remove(go);
-                behaviours.RemoveAll(b => b.gameObject == go);
-            }
+            var gone = doomed.SelectMany(Tree).ToHashSet();
+            objects.RemoveAll(gone.Contains);
+            behaviours.RemoveAll(b => gone.Contains(b.gameObject));
             foreach (var go in doomed)
                 go.transform.Attach(null);
             doomed.Clear();
