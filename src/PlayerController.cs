@@ -94,15 +94,17 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribes from the machine stored in currentTargetMachine before clearing it.
+    /// Unsubscribes from the machine whose area is left, and clears currentTargetMachine if it is that
+    /// machine.
     /// </summary>
     private void OnTriggerExit2D(Collider2D other)
     {
         var machine = other.GetComponent<MachineControlArea>();
         if (machine != null)
         {
-            currentTargetMachine.Interactable.OnStateChanged -= OnMachineStateChanged;
-            currentTargetMachine = null;
+            machine.Machine.Interactable.OnStateChanged -= OnMachineStateChanged;
+            if (currentTargetMachine == machine.Machine)
+                currentTargetMachine = null;
         }
 
         var launcher = other.GetComponent<LauncherMachine>();

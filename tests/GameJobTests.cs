@@ -59,6 +59,29 @@ public class GameJobTests
     }
 
     [Fact]
+    public void LeavingOneOfTwoOverlappingMachineAreasLetsGoOfThatMachineAlone()
+    {
+        GameScene scene = Play.Start();
+        Machine height = Play.Machine(scene, Interactions.Type.Height);
+        Machine phase = Play.Machine(scene, Interactions.Type.Phase);
+        Vector3 heightArea = Play.Child(height, "Control Area").position;
+        Play.Child(phase, "Control Area").position = heightArea + new Vector3(0, 1.5f, 0);
+
+        Play.WalkTo(scene, heightArea);
+        Program.Run("stick 0 1");
+        Program.Run("wait 30");
+        Program.Run("stick 0 0");
+        Program.Run("x");
+        Assert.Equal(Interactions.State.Active, Play.State(phase));
+        Program.Run("x");
+
+        Play.WalkTo(scene, heightArea);
+        Program.Run("x");
+        Program.Run("x");
+        Assert.Equal("Height Orb(Clone)", Play.Carried(scene));
+    }
+
+    [Fact]
     public void HeightMachineRisesWithTapsAndHandsOverItsOrb()
     {
         GameScene scene = Play.Start();
