@@ -31,6 +31,10 @@ public class PhaseOperatable : Operatable
 
     public override void OnLeftStickValueChanged(Vector2 value)
     {
+        // A released stick has no direction, so it keeps the phase set.
+        if (value == Vector2.zero)
+            return;
+
         // Vector2.Angle is unsigned, so up and down give the same value: right gives 0, straight
         // up or down gives 0.5, left gives 1.
         this.value = Vector2.Angle(Vector2.right, value) / 180f;

@@ -149,6 +149,8 @@ public class GameJobTests
             return Play.Value(phase);
         });
         Assert.Equal(new[] { 0f, 0.5f, 0.5f, 1f }, seen.ToArray());
+        Program.Run("stick 0 0");
+        Program.Run("wait 1");
         Program.Run("a");
         Assert.Equal((Interactions.State.Collected, 1f), (Play.State(phase), scene.levelManager.CurrentLevel.enteredPhase));
         Assert.Equal("Phase Orb(Clone)", Play.Carried(scene));
