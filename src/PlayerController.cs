@@ -229,10 +229,12 @@ public class PlayerController : MonoBehaviour
 
     #region OrbEvents
     /// <summary>
-    /// A new level discards any orb being carried.
+    /// A new level discards any orb being carried, and frees a player who was operating, as every
+    /// machine starts the level Waiting or Inactive.
     /// </summary>
     private void OnLevelAssigned(Level lvl)
     {
+        State = PlayerState.Walking;
         isCarryingOrb = false;
         carryingOrbType = Interactions.Type.None;
         Destroy(orb);

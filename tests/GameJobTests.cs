@@ -210,6 +210,11 @@ public class GameJobTests
         Assert.NotEqual(rest, scene.screenShake.transform.position);
         Program.Run("wait 120");
         Assert.Equal(rest, scene.screenShake.transform.position);
+
+        Play.WalkTo(scene, Play.Machine(scene, Interactions.Type.Height));
+        Program.Run("x");
+        Program.Run("wait 2400");
+        Assert.Equal(PlayerState.Walking, scene.player.State);
     }
 
     [Fact]
